@@ -183,8 +183,8 @@ public class ActorControl : MonoBehaviour {
 	public void HandInPocket (){
 		if (isMan) {
 			singleLayer = "HandInPocket";
-			StopCoroutine ("ChangeSingleWeightSmooth");
-			StartCoroutine ("ChangeSingleWeightSmooth");
+			StopCoroutine ("ChangeSingleWeightSmoothON");
+			StartCoroutine ("ChangeSingleWeightSmoothON");
 		}
 	}
 

@@ -182,11 +182,11 @@ public class HelpTest : MonoBehaviour
     {
         if (GlobalVariables.strMyName == "Testeric")
         {
-            GameObject.Find("Canvas/MainMenu/TestON").SetActive(true);
+            GameObject.Find("Canvas/MainMenu").transform.FindChild("TestON").gameObject.SetActive(true);
         }
         else
         {
-            GameObject.Find("Canvas/MainMenu/TestON").SetActive(false);
+            GameObject.Find("Canvas/MainMenu").transform.FindChild("TestON").gameObject.SetActive(false);
         }
     }
 }

@@ -58,12 +58,12 @@ public class ScenaControler : MonoBehaviour {
 			if (SceneManager.GetActiveScene().name == "EndMenu_1") {
 				
 				// The first chapter's end screen shows one of two endings depending on the branch
-				// saved under NextScene_6; value 7 picks one art set, anything else the other.
-				if (PlayerPrefs.HasKey ("NextScene_6")) {
+				// saved under NextScene_scene_6; branch "7" picks one art set, anything else the other.
+				if (PlayerPrefs.HasKey ("NextScene_scene_6")) {
 					Image img = transform.FindChild ("MainMenu/BgIntro/Bg_EndStory").GetComponent<Image>();
 					img.color = Color.white;
-					int nextScene = PlayerPrefs.GetInt ("NextScene_6");
-					if (nextScene == 7) {
+					string nextScene = PlayerPrefs.GetString ("NextScene_scene_6");
+					if (nextScene == "7") {
 						img.sprite = GlobalVariables.GetSpriteByName ("end_steven" , "Texture/end_steven");
 						img.transform.FindChild ("B2/Lisce").gameObject.SetActive (true);
 					} else {
