@@ -30,26 +30,28 @@ public static class Host
 		Engine.Step();
 	}
 
+	/// <summary>Runs one command inside the next frame, as the player's input comes in a frame.</summary>
 	public static void Command(string command)
 	{
 		string[] words = command.Trim().Split(new[] { ' ' }, 3);
+		Engine.Step(() => Input(words));
+		float seconds;
+		if (words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+			for (int frame = (int)Math.Round(seconds * 60); frame > 1; frame--) Engine.Step();
+	}
+
+	static void Input(string[] words)
+	{
 		switch (words[0])
 		{
 			case "click":
 				Button button = Find<Button>(words, "click");
 				if (button != null && !button.interactable) Console.WriteLine("click: " + words[1] + " is not interactable");
-				else if (button != null) Engine.Guard(() => button.onClick.Invoke());
+				else if (button != null) button.onClick.Invoke();
 				break;
 			case "type":
 				Text text = Find<Text>(words, "type");
 				if (text != null) text.text = words.Length > 2 ? words[2] : string.Empty;
-				break;
-			case "wait":
-				float seconds;
-				if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-					Console.WriteLine("wait: how many seconds?");
-				else
-					for (int frame = (int)Math.Round(seconds * 60); frame > 1; frame--) Engine.Step();
 				break;
 			case "pause":
 				Engine.OnApplicationPause(true);
@@ -59,13 +61,13 @@ public static class Host
 				if (words.Length > 1) { GameObject root = Resolve(words[1]); if (root != null) Show(root, 0); else Console.WriteLine("show: no active object at " + words[1]); }
 				else foreach (GameObject root in Engine.Roots()) Show(root, 0);
 				break;
+			case "wait":
 			case "":
 				break;
 			default:
 				Console.WriteLine("commands: click PATH, type PATH TEXT, wait SECONDS, pause, show [PATH], quit");
 				break;
 		}
-		Engine.Step();
 	}
 
 	static T Find<T>(string[] words, string command) where T : Component

@@ -164,12 +164,14 @@ namespace UnityEngine
 
 		internal static void LoadScene(string name) { pendingScene = name; }
 
-		public static void Step()
+		/// <summary>One frame; the player's input is handled after Update, as the event system does.</summary>
+		public static void Step(Action input = null)
 		{
 			Time.frameCount++;
 			Time.time += Time.deltaTime;
 			RunStarts();
 			CallAll("Update");
+			if (input != null) Guard(input);
 			Resume(0);
 			foreach (Timed t in timed.ToArray())
 			{
@@ -395,6 +397,7 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<Component> copies = new List<Component>();
 			GameObject copy = CloneTree(original, null, map, copies);
+			copy.name = original.name + "(Clone)";
 			foreach (Component c in copies)
 				for (Type t = c.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
