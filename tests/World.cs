@@ -27,6 +27,7 @@ public abstract class World : IDisposable
 	protected World()
 	{
 		Environment.SetEnvironmentVariable("GAME_SAVE_PATH", Path.Combine(Path.GetTempPath(), "story-tests", Guid.NewGuid().ToString("N")));
+		Console.SetOut(log);
 	}
 
 	/// <summary>Starts the program as a new process would: no object and no static state survives.</summary>
@@ -34,7 +35,6 @@ public abstract class World : IDisposable
 	{
 		Engine.Reset();
 		foreach (KeyValuePair<FieldInfo, object> field in statics) field.Key.SetValue(null, field.Value);
-		Console.SetOut(log);
 		Host.Start();
 	}
 
