@@ -154,7 +154,7 @@ public class RulesTests : World
 	{
 		NewPlayer();
 		OpenChapter("1");
-		TextBox box = UnityEngine.Object.FindObjectOfType<TextBox>();
+		TextBox box = ((TextBox)UnityEngine.Object.FindObjectOfType(typeof(TextBox)));
 		string line = "aaaaaaaaaa bbbbbbbbbb cccccccccc ddddddddd e";
 		box.SetText(line);
 		Assert.Equal("aaaaaaaaaa bbbbbbbbbb cccccccccc " + Environment.NewLine + "ddddddddd e", FindTextBox().text);

@@ -75,10 +75,10 @@ public abstract class World : IDisposable
 
 	protected Text FindTextBox()
 	{
-		return UnityEngine.Object.FindObjectOfType<TextBox>().transform.FindChild("Text").GetComponent<Text>();
+		return ((TextBox)UnityEngine.Object.FindObjectOfType(typeof(TextBox))).transform.FindChild("Text").GetComponent<Text>();
 	}
 
-	protected string Speaker() { return UnityEngine.Object.FindObjectOfType<TextBox>().transform.parent.parent.parent.name; }
+	protected string Speaker() { return ((TextBox)UnityEngine.Object.FindObjectOfType(typeof(TextBox))).transform.parent.parent.parent.name; }
 
 	protected string Log() { return log.ToString(); }
 

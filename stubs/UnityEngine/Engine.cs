@@ -47,12 +47,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			GameObject copy = Engine.Clone(original is Component c ? c.gameObject : (GameObject)(Object)original);
-			return original is Component ? (T)(Object)copy.GetComponent(original.GetType()) : (T)(Object)copy;
-		}
-
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -68,8 +62,6 @@ namespace UnityEngine
 			Object[] found = FindObjectsOfType(type);
 			return found.Length > 0 ? found[0] : null;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		public static void DontDestroyOnLoad(Object o)
 		{

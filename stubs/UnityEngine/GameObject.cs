@@ -167,14 +167,10 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Engine.Stop(this, methodName); }
 
-		public void StopAllCoroutines() { Engine.Stop(this, null); }
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.Schedule(this, time, () => Engine.Call(this, methodName));
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable

@@ -74,8 +74,7 @@ namespace UnityEngine
 						string[] parts = line.Split('\t');
 						if (parts.Length != 3) continue;
 						string value = Unescape(parts[2]);
-						values[Unescape(parts[1])] = parts[0] == "int" ? int.Parse(value, CultureInfo.InvariantCulture)
-							: parts[0] == "float" ? float.Parse(value, CultureInfo.InvariantCulture) : (object)value;
+						values[Unescape(parts[1])] = parts[0] == "int" ? int.Parse(value, CultureInfo.InvariantCulture) : (object)value;
 					}
 				return values;
 			}
@@ -99,10 +98,8 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return Values.TryGetValue(key, out object v) && v is int i ? i : 0; }
-		public static float GetFloat(string key) { return Values.TryGetValue(key, out object v) && v is float f ? f : 0; }
 		public static string GetString(string key) { return Values.TryGetValue(key, out object v) && v is string s ? s : string.Empty; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
@@ -110,7 +107,7 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + "\t"
+			File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "int" : "string") + "\t"
 				+ Escape(kv.Key) + "\t" + Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 		}
 	}

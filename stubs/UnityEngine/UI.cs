@@ -48,7 +48,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in Calls()) call(arg0); }
 	}
 }
 
@@ -136,7 +135,7 @@ namespace UnityEngine.UI
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left;
 	}
 
 	public class HorizontalLayoutGroup : Behaviour
