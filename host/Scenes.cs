@@ -14,17 +14,19 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	public static readonly string[] clothesParts = { "JacketBack", "Jacket", "Body", "ArmR", "ArmL", "Belt", "Bottom", "Necklace", "Bow" };
-	public static readonly string[] hairParts = { "HairBack", "HairLocks", "HairBangs", "HairFixed" };
+	static readonly string[] clothesParts = { "JacketBack", "Jacket", "Body", "ArmR", "ArmL", "Belt", "Bottom", "Necklace", "Bow" };
+	static readonly string[] hairParts = { "HairBack", "HairLocks", "HairBangs", "HairFixed" };
 	static readonly string[] sounds = { "Clock", "Phone", "Bell", "Money", "Calling", "DoorNock", "DoorBell", "DoorOpen", "PhoneSMS", "WriteOnPaper",
 		"ThrowPaper", "Pistaljka", "KosNavijaci", "Kiss", "Samar", "PhotoCamera", "StoneWindow", "AutoKocenje", "PhoneEndCall",
 		"Click_Interface", "Click_Choiceser", "Click_Next" };
+
+	static XElement book;
 
 	/// <summary>MainMenu is build index 0, then every story scene of StoryBook.xml, then EndMenu_n.</summary>
 	public static void Register()
 	{
 		Engine.RegisterScene("MainMenu", 0, MainMenu);
-		XElement book = XElement.Load(Path.Combine(Application.dataPath, "Resources", "XML", "StoryBook.xml"));
+		book = XElement.Load(Path.Combine(Application.dataPath, "Resources", "XML", "StoryBook.xml"));
 		int index = 1;
 		foreach (XElement scene in book.Descendants("scene"))
 			Engine.RegisterScene(scene.Attribute("name").Value, index++, Story);
@@ -33,7 +35,7 @@ public static class Scenes
 				Engine.RegisterScene("EndMenu_" + chapter.Attribute("name").Value, index++, EndMenu);
 	}
 
-	public static string[] Languages()
+	static string[] Languages()
 	{
 		return Directory.GetFiles(Path.Combine(Application.dataPath, "Resources", "XML", "Language"), "Language_*.xml")
 			.Select(f => Path.GetFileNameWithoutExtension(f).Substring("Language".Length)).OrderBy(c => c, StringComparer.Ordinal).ToArray();
@@ -161,10 +163,11 @@ public static class Scenes
 		AplicationOptionController options = null;
 		Aplikacija app = null;
 
+		string[] languages = Languages();
 		Animator start = Screen(canvas, "StartLanguage");
 		Language_StartLanguage startTexts = start.gameObject.AddComponent<Language_StartLanguage>();
 		startTexts.chooseLanguage = Label(start.gameObject, "Text");
-		foreach (string code in Languages())
+		foreach (string code in languages)
 		{
 			GameObject button = null;
 			button = Btn(start.gameObject, code, () => options.SetLanguage(button), () => scena.ShowInsertName()).gameObject;
@@ -209,7 +212,7 @@ public static class Scenes
 		options.sprtSoundOff = Art("Texture/UI", "soundOff");
 		options.btnLanguageHolder = Node(optionsScreen.gameObject, "Languages").transform;
 		optionTexts.languages = Label(optionsScreen.gameObject, "Languages/Text");
-		foreach (string code in Languages())
+		foreach (string code in languages)
 		{
 			GameObject button = null;
 			button = Btn(optionsScreen.gameObject, "Languages/" + code, () => options.SetLanguage(button)).gameObject;
@@ -300,7 +303,6 @@ public static class Scenes
 		GameObject talk = Node(panel, "Talk");
 		Node(talk, "BlackCoverChoiceser").GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 3000);
 		Node(talk, "HolderCenter");
-		XElement book = XElement.Load(Path.Combine(Application.dataPath, "Resources", "XML", "StoryBook.xml"));
 		foreach (XElement actor in book.Elements("actor"))
 			Actor(talk, actor.Attribute("name").Value, actor.Attribute("isAnima2D").Value == "1");
 		foreach (string pair in new[] { "Me_Steven", "Me_Michael" })
