@@ -176,9 +176,9 @@ public class JobTests : World
 
 		act("ChangeClothes_Romantic");
 		act("ChangeClothesOther_Romantic_Duncan");
-		act("ChangeHairstyle_Braid");
+		act("ChangeHairstyle_Curls");
 		act("ChangeHairstyleOther_Braid_Duncan");
-		Assert.Equal(new[] { "BodyRomantic", "BodyRomantic", "HairBack02", "HairBack02" },
+		Assert.Equal(new[] { "BodyRomantic", "BodyRomantic", "HairBack03", "HairBack02" },
 			new[] { mesh("Me", "Body"), mesh("Duncan", "Body"), mesh("Me", "Face/HairBack"), mesh("Duncan", "Face/HairBack") });
 		Assert.Equal("Romantic", PlayerPrefs.GetString("myclothes"));
 
@@ -190,8 +190,10 @@ public class JobTests : World
 		Assert.NotNull(Find("Canvas/Panel/Talk/MomentShare"));
 		act("BasketBall_Off");
 		Assert.Null(Find("Canvas/Panel/Talk/BasketballMoving"));
-		act("SoundOn_Bell");
+		foreach (string sound in new[] { "Bell", "PartyMusic", "SkolskoDvoriste" }) act("SoundOn_" + sound);
 		Assert.Contains("sound: Bell", Log());
+		Assert.Contains("sound: Canvas (ZurkaMusic)", Log());
+		Assert.Contains("sound: Canvas (Skolsko dvoriste)", Log());
 		act("AnalitcStoryItem_3_1");
 		Assert.Contains("CMS FlurryEvent: StortyItem|scene|3|item|1", Log());
 		act("NextScene_7");
@@ -207,6 +209,7 @@ public class JobTests : World
 		act("ClockAnima_On");
 		Do("wait 0.5");
 		Assert.NotEqual(0, clock.FindChild("velika").localRotation.eulerAngles.z);
+
 
 		act("StevenKiss_Move");
 		Assert.Equal("Me_Steven", Find("Canvas/Panel/Talk").transform.GetChild(Find("Canvas/Panel/Talk").transform.childCount - 1).name);
@@ -469,6 +472,12 @@ public class JobTests : World
 		button.name = "2";
 		duncan.SetTestHair(button);
 		duncan.SetTestClothes(button);
+		button.name = "3";
+		me.SetTestClothes(button);
+		Assert.Equal("BodyEmo", me.transform.FindChild("Sprites/Body").GetComponent<SpriteMeshInstance>().spriteMesh.name);
+		button.name = "1";
+		me.SetTestClothes(button);
+		Assert.Equal("BodyDefault", me.transform.FindChild("Sprites/Body").GetComponent<SpriteMeshInstance>().spriteMesh.name);
 		Do("wait 1");
 		Animator rig = duncan.GetComponent<Animator>();
 		Assert.True(rig.GetLayerWeight(rig.GetLayerIndex("Joy")) >= 0.99f && rig.GetLayerWeight(rig.GetLayerIndex("Talk")) >= 0.99f);
