@@ -276,6 +276,10 @@ public static class Scenes
 			Node(actor, "HolderTexBox/Image/Shadow/Clock/mala");
 			Node(actor, "HolderTexBox/Image/Shadow/Clock/velika");
 		}
+		if (name.Contains("Phone") || name.Contains("SMS"))
+			Add<Animator>(actor, "Phone").OnChange("notification", null, 0, null, null, "Notification").OnChange("open", null, 0, null, null, "Open");
+		if (name == "Narator_SchoolBell") Add<Animator>(actor, "HolderTexBox/Image/Shadow");
+		if (name == "Narator_Calendar") Add<Animator>(actor, "HolderTexBox/Image/CalendarPanel");
 		if (name == "Ana") Add<ParticleSystem>(actor, "Money");
 		if (!isAnima2D)
 		{
@@ -290,6 +294,7 @@ public static class Scenes
 		Bone2D bone = Add<Bone2D>(rig, "Bones/Head");
 		bone.transform.localPosition = new Vector3(0, 150, 0);
 		Add<Anima2D.Control>(rig, "Controls/Head").bone = bone;
+		if (name == "Layla") Add<SkinnedMeshRenderer>(rig, "Sprites/LaylaScarf").enabled = false;
 	}
 
 	static void Story()

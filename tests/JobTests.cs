@@ -210,6 +210,30 @@ public class JobTests : World
 		Do("wait 0.5");
 		Assert.NotEqual(0, clock.FindChild("velika").localRotation.eulerAngles.z);
 
+		actors.ShowActor("Ana_Phone");
+		act("AnimationActor_Phone");
+		Assert.True(Open(Find("Canvas/Panel/Talk/Actor_Ana_Phone/Phone")));
+		actors.ShowActor("Narator_SMS");
+		Assert.False(Open(Find("Canvas/Panel/Talk/Actor_Ana_Phone/Phone")));
+		Animator sms = Find("Canvas/Panel/Talk/Actor_Narator_SMS/Phone").GetComponent<Animator>();
+		act("AnimationActor_SMSnotif");
+		Assert.True(sms.GetCurrentAnimatorStateInfo(0).IsName("Notification"));
+		act("AnimationActor_SMSopen");
+		Assert.True(sms.GetCurrentAnimatorStateInfo(0).IsName("Open"));
+		SkinnedMeshRenderer scarf = Find("Canvas/Panel/Talk/Actor_Layla/AnimaHolder/Layla/Sprites/LaylaScarf").GetComponent<SkinnedMeshRenderer>();
+		act("AnimationActor_LaylaMaramaOn");
+		Assert.True(scarf.enabled);
+		act("AnimationActor_LaylaMaramaOff");
+		Assert.False(scarf.enabled);
+		GameObject calendar = Find("Canvas/Panel/Talk/Actor_Narator_Calendar/HolderTexBox/Image/CalendarPanel");
+		act("AnimationActor_CalendarOn");
+		Assert.True(Open(calendar));
+		act("AnimationActor_CalendarOff");
+		Assert.False(Open(calendar));
+		actors.ShowActor("Narator_SchoolBell");
+		act("AnimationActor_SchoolBell");
+		Assert.True(Open(Find("Canvas/Panel/Talk/Actor_Narator_SchoolBell/HolderTexBox/Image/Shadow")));
+		Assert.DoesNotContain("Neodgovarajuci", Log());
 
 		act("StevenKiss_Move");
 		Assert.Equal("Me_Steven", Find("Canvas/Panel/Talk").transform.GetChild(Find("Canvas/Panel/Talk").transform.childCount - 1).name);
