@@ -60,8 +60,10 @@ public class ActorControl : MonoBehaviour {
 	public void ChangeEmotion (GlobalEnum.ActorEmotion tempEmo){
 		if (isMan) {
 			// A running crossfade is stopped first so that two blends never fight over the same
-			// layers.
+			// layers, and its end weights are set at once.
 			StopCoroutine ("ChangeEmotionWeightSmooth");
+			if (emoCurrent != GlobalEnum.ActorEmotion.Neutral) SetEmoLayer (emoCurrent.ToString (), 0);
+			if (emoToChange != GlobalEnum.ActorEmotion.Neutral) SetEmoLayer (emoToChange.ToString (), 1);
 			emoCurrent = emoToChange;
 			emoToChange = tempEmo;
 			if (emoCurrent != emoToChange) {

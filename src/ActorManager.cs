@@ -308,7 +308,10 @@ public class ActorManager : MonoBehaviour
         ActorControl ac = dicActors[actorName].transform.FindChild("AnimaHolder/" + actorName).GetComponent<ActorControl>();
 
         ac.SetHair(index.ToString());
-        GlobalVariables.SetMyHairstyle(typeHair);
+        if (actorName == "Me")
+        {
+            GlobalVariables.SetMyHairstyle(typeHair);
+        }
     }
 
 
@@ -518,8 +521,8 @@ public class ActorManager : MonoBehaviour
         if (animMode == "Move")
         {
             KissAnimation();
-            actor = "none";
-            animMode = "none";
+            this.actor = "none";
+            this.animMode = "none";
         }
     }
 

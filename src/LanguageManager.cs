@@ -264,10 +264,9 @@ public class DataPopUpText
 
 
     /// <summary>
-    /// Parameter order is title, question, No, Yes; Awake passes "Yes" third, so it lands in
-    /// buttonNo.
+    /// Parameter order is title, question, Yes, No, as Awake passes them.
     /// </summary>
-    public DataPopUpText(string naslov_C, string pitanje_C, string buttonNo_C, string buttonYes_C)
+    public DataPopUpText(string naslov_C, string pitanje_C, string buttonYes_C, string buttonNo_C)
     {
         naslov = naslov_C;
         pitanje = pitanje_C;

@@ -77,9 +77,8 @@ public class NotificationLogic : MonoBehaviour {
             dicNotifikacijeID.Add("chapter3", 1112333);
             dicNotifikacijeID.Add("chapter4", 1112334);
             dicNotifikacijeID.Add("chapter5", 1112335);
-            // chapter5 and chapter6 share one id, so scheduling one replaces the other's reminder.
             // Unknown keys reuse chapter4's id.
-            dicNotifikacijeID.Add("chapter6", 1112335);
+            dicNotifikacijeID.Add("chapter6", 1112336);
         }
 
         if(dicNotifikacijeID.ContainsKey(text))
@@ -139,7 +138,7 @@ public class NotificationLogic : MonoBehaviour {
         else
         {
             SendNotification("chapter"+chapterName, GetChapterDurationInSeconds(chapterName));
-            PlayerPrefs.SetString(timeName, System.DateTime.Now.ToString());
+            PlayerPrefs.SetString(timeName, System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
         }
     }
@@ -152,9 +151,8 @@ public class NotificationLogic : MonoBehaviour {
         if (PlayerPrefs.HasKey(timeName))
         {
             string tempTime = PlayerPrefs.GetString(timeName);
-            // Parse uses the current culture; a saved string from a different culture may fail or
-            // be misread.
-            System.DateTime tempDateTime = System.DateTime.Parse(tempTime);
+            // Saved and read in the invariant culture, so a change of the device's culture keeps it.
+            System.DateTime tempDateTime = System.DateTime.Parse(tempTime, System.Globalization.CultureInfo.InvariantCulture);
             return (tempDateTime);
         }
         else

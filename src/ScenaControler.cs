@@ -28,11 +28,12 @@ public class ScenaControler : MonoBehaviour {
 			if (SceneManager.GetActiveScene().name != "MainMenu") {
 				SceneManager.LoadScene("MainMenu");
 				loadingMainMenu = true;
+				enabled = false;
 			}
 		}
 
 		// When a redirect is pending this object is about to be unloaded, so no references are
-		// looked up and no intro animation is played.
+		// looked up, no intro animation is played and Start does not run.
 		if (!loadingMainMenu) {
 			_menuManager = gameObject.GetComponent<MenuManager>();
 			if (SceneManager.GetActiveScene().name != "MainMenu") {

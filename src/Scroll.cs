@@ -149,9 +149,8 @@ public class Scroll : MonoBehaviour
 
 	public void ScrollToPosition(){
 		int scrollToIndex = -1;
-		// An empty or non-numeric target leaves the index at 0 after TryParse, so ScrollToPosition
-		// still runs.
-		int.TryParse (tempNameScrollTo, out scrollToIndex);
+		// An empty or non-numeric target keeps the index at -1, so nothing is scrolled.
+		if (!int.TryParse (tempNameScrollTo, out scrollToIndex)) scrollToIndex = -1;
 		if (scrollToIndex > -1) {
 			float spacing = GetComponent<HorizontalLayoutGroup> ().spacing;
 			float offsset = GetComponent<HorizontalLayoutGroup> ().padding.left;

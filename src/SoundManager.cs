@@ -416,11 +416,11 @@ public class SoundManager : MonoBehaviour {
   }
 
   /// <summary>
-  /// The same soundOn guard applies here, so while sound is off this call leaves any playing source
-  /// untouched.
+  /// Stops the source whether sound is on or off, so an effect started before sound was turned off
+  /// can still be stopped.
   /// </summary>
   public static void StopOnObject(GameObject childSource) {
-    if (childSource.GetComponent<AudioSource>() != null && soundOn)
+    if (childSource.GetComponent<AudioSource>() != null)
       childSource.GetComponent<AudioSource>().Stop();
   }
 

@@ -218,7 +218,7 @@ public class StoryBook {
 	public int GetCurrentNumOfChapter()
 	{
 		// A chapter index past the list resets all progress, but the old value is still returned.
-		if(currentChapter > listChapter.Count)
+		if(currentChapter >= listChapter.Count)
 		{
 			GlobalVariables.ResetStory();
 		}

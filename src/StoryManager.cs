@@ -233,10 +233,10 @@ public class StoryManager : MonoBehaviour {
 				Color color = Color.white;
 
 				// A texture name such as "Shirt_Color_Red" gives a tint from the part after the
-				// first underscore, then drops that suffix. A name that does not match a known
+				// last underscore, then drops that suffix. A name that does not match a known
 				// colour keeps white.
 				if(listAnswers[i].tex.Contains("Color_")) {
-					int pos = listAnswers[i].tex.IndexOf('_');
+					int pos = listAnswers[i].tex.LastIndexOf('_');
 
 					switch(listAnswers[i].tex.Substring(pos +1)) {
 						case "Red":
@@ -449,7 +449,7 @@ public class StoryManager : MonoBehaviour {
 	/// Only the exact string "On" shows the ball; anything else hides it.
 	/// </summary>
 	public void BallSetActive(string active) {
-		GameObject go = GameObject.Find("Canvas/Panel/Talk/BasketballMoving");
+		GameObject go = GameObject.Find("Canvas/Panel/Talk").transform.FindChild("BasketballMoving").gameObject;
 
 		go.SetActive(active == "On" ? true : false);
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Anima2D;
@@ -101,6 +102,11 @@ public class JobTests : World
 		OpenChapter("1");
 		Next();
 		Assert.Contains("sound: Click_Next", Log());
+
+		SoundManager.SoundAction("Clock");
+		SoundManager.SoundOff();
+		Do("click Canvas/Panel/Home", "wait 1");
+		Assert.False(Find("SoundManager/Clock").GetComponent<AudioSource>().isPlaying);
 	}
 
 	[Fact]
@@ -181,6 +187,7 @@ public class JobTests : World
 		Assert.Equal(new[] { "BodyRomantic", "BodyRomantic", "HairBack03", "HairBack02" },
 			new[] { mesh("Me", "Body"), mesh("Duncan", "Body"), mesh("Me", "Face/HairBack"), mesh("Duncan", "Face/HairBack") });
 		Assert.Equal("Romantic", PlayerPrefs.GetString("myclothes"));
+		Assert.Equal("Curls", PlayerPrefs.GetString("myhair"));
 
 		act("AnimationActor_SelfCloud");
 		Assert.True(Open(Find("Canvas/Panel/Talk/Actor_Narator/HolderTexBox/Cloud")));
@@ -190,6 +197,8 @@ public class JobTests : World
 		Assert.NotNull(Find("Canvas/Panel/Talk/MomentShare"));
 		act("BasketBall_Off");
 		Assert.Null(Find("Canvas/Panel/Talk/BasketballMoving"));
+		act("BasketBall_On");
+		Assert.NotNull(Find("Canvas/Panel/Talk/BasketballMoving"));
 		foreach (string sound in new[] { "Bell", "PartyMusic", "SkolskoDvoriste" }) act("SoundOn_" + sound);
 		Assert.Contains("sound: Bell", Log());
 		Assert.Contains("sound: Canvas (ZurkaMusic)", Log());
@@ -251,6 +260,7 @@ public class JobTests : World
 	{
 		NewPlayer();
 		OpenChapter("1");
+		GlobalVariables.storyBook.GetCurrentScene().listStoryItems.OfType<Choices>().First().listAnswers[1].tex = "Thumb_Color_Pink";
 		Next(6);
 		Do("wait 1");
 		Assert.Equal(new[] { "A book", "A pink bag" }, new[] { Label("Canvas/Panel/Choiceser/Answer0/Text"), Label("Canvas/Panel/Choiceser/Answer1/Text") });
@@ -303,7 +313,12 @@ public class JobTests : World
 		Assert.Equal("3:00 h", Label("Canvas/MainMenu/ButtonEmpty/Slider/TextTime"));
 		Assert.Contains("activity: sendNotification(Chapter unlocked., 10800, 1112332)", Log());
 
-		PlayerPrefs.SetString("Notify_Time_Chapter_2", DateTime.Now.AddHours(-4).ToString());
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(culture.Name == "de-DE" ? "en-US" : "de-DE");
+		Do("wait 61");
+		Assert.Equal(GlobalEnum.ChapterStatus.FreeToUnlock, GlobalVariables.storyBook.listChapter[1].state);
+		CultureInfo.CurrentCulture = culture;
+		PlayerPrefs.SetString("Notify_Time_Chapter_2", DateTime.Now.AddHours(-4).ToString(CultureInfo.InvariantCulture));
 		Do("wait 61");
 		Assert.Equal(GlobalEnum.ChapterStatus.Unlock, GlobalVariables.storyBook.listChapter[1].state);
 		Assert.Null(Find("Canvas/MainMenu/ButtonEmpty/Slider"));
@@ -508,6 +523,15 @@ public class JobTests : World
 		Assert.Equal(Color.red, button.image.color);
 		Assert.Equal("HairBack02", duncan.transform.FindChild("Sprites/Face/HairBack").GetComponent<SpriteMeshInstance>().spriteMesh.name);
 		Assert.Equal("BodyRomantic", duncan.transform.FindChild("Sprites/Body").GetComponent<SpriteMeshInstance>().spriteMesh.name);
+
+		button.name = "Surprise";
+		duncan.SetTestEmo(button);
+		Do("wait 0.3");
+		button.name = "Contempt";
+		duncan.SetTestEmo(button);
+		Do("wait 1");
+		Assert.Equal(0, rig.GetLayerWeight(rig.GetLayerIndex("Joy")));
+		Assert.True(rig.GetLayerWeight(rig.GetLayerIndex("Contempt")) >= 0.99f);
 	}
 
 	[Fact]

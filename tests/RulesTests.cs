@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -173,7 +174,8 @@ public class RulesTests : World
 		logic.SendNotification("chapter6", 10);
 		logic.SendNotification("backGame", 10);
 		logic.SendNotification("chapter9", 10);
-		Assert.Equal(2, Log().Split('\n').Count(l => l.StartsWith("activity: sendNotification(Chapter unlocked., 10, 1112335)")));
+		Assert.Contains("activity: sendNotification(Chapter unlocked., 10, 1112335)", Log());
+		Assert.Contains("activity: sendNotification(Chapter unlocked., 10, 1112336)", Log());
 		Assert.Equal(2, Log().Split('\n').Count(l => l.StartsWith("activity: sendNotification(Back to story!, 10, 1112334)")));
 
 		logic.SetChapterDuration("3", 1);
@@ -181,7 +183,7 @@ public class RulesTests : World
 		logic.SetChapterTime("3");
 		Assert.Equal(1, Log().Split('\n').Count(l => l.StartsWith("activity: sendNotification(Chapter unlocked., 3600, 1112333)")));
 		Assert.Contains("Vec je podeseno vreme za chapter_3", Log());
-		PlayerPrefs.SetString("Notify_Time_Chapter_3", DateTime.Now.AddMinutes(-30).ToString());
+		PlayerPrefs.SetString("Notify_Time_Chapter_3", DateTime.Now.AddMinutes(-30).ToString(CultureInfo.InvariantCulture));
 		Assert.InRange(logic.CheckChapterTime("3"), 1790, 1800);
 		Assert.Equal(3 * 3600, logic.GetChapterDurationInSeconds("4"));
 	}
