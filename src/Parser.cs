@@ -37,10 +37,10 @@ public class Parser
         Line temp = new Line();
 
         // Get Actor
-        temp.actor = xmlLine.Attribute("actor").Value.ToString();
+        temp.actor = xmlLine.Attribute("actor").Value;
 
         // Get Text
-        temp.textLine = xmlLine.Value.ToString();
+        temp.textLine = xmlLine.Value;
 
         // Get Emotion
         temp.emotion = (GlobalEnum.ActorEmotion)GlobalEnum.GetEnumType(xmlLine.Attribute("emotion").Value, typeof(GlobalEnum.ActorEmotion));
@@ -51,7 +51,7 @@ public class Parser
             // The action string ends with '#', so Split leaves an empty last element, and that
             // empty string is also passed to SetAction.
             string[] tempActions =
-                xmlLine.Attribute("action").Value.ToString().Split('#');
+                xmlLine.Attribute("action").Value.Split('#');
 
             foreach (string x in tempActions)
             {
@@ -102,19 +102,19 @@ public class Parser
         Answer temp = new Answer();
 
         // Get Texture
-        temp.tex = xmlAnswer.Attribute("tex").Value.ToString();
+        temp.tex = xmlAnswer.Attribute("tex").Value;
 
         // Get Answer index
-        temp.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value.ToString());
+        temp.idResponse = int.Parse(xmlAnswer.Attribute("idResponse").Value);
 
         // Get Actors Answer
-        temp.textAnswer = xmlAnswer.Value.ToString();
+        temp.textAnswer = xmlAnswer.Value;
 
         // Get actions, ima zadnji #, moras sve splitovat sa #
         if (xmlAnswer.Attribute("action") != null)
         {
             string[] tempActions =
-                xmlAnswer.Attribute("action").Value.ToString().Split('#');
+                xmlAnswer.Attribute("action").Value.Split('#');
 
             foreach (string x in tempActions)
             {
@@ -132,7 +132,7 @@ public class Parser
         Response temp = new Response();
 
         // Get InDex
-        temp.index = int.Parse(xmlResponse.Attribute("index").Value.ToString());
+        temp.index = int.Parse(xmlResponse.Attribute("index").Value);
 
         // Get Lines
         IEnumerable<XElement> tempLines = xmlResponse.Elements("line");
@@ -286,7 +286,7 @@ public class Parser
             StoryChapter tempChapter = new StoryChapter();
 
             // Get Chapter Name
-            tempChapter.name = chapter.Attribute("name").Value.ToString();
+            tempChapter.name = chapter.Attribute("name").Value;
 
             // Get Chapter State
             GlobalEnum.ChapterStatus tempState =
@@ -314,10 +314,10 @@ public class Parser
                 foreach (XElement scene in scenes)
                 {
                     // Get Scene Name
-                    string nameScene = scene.Attribute("name").Value.ToString();
+                    string nameScene = scene.Attribute("name").Value;
                     
                     // Get Number of Chars
-                    int numOfChars = int.Parse(scene.Attribute("numOfCharacter").Value.ToString());
+                    int numOfChars = int.Parse(scene.Attribute("numOfCharacter").Value);
                    
                     // Create Scene Object
                     StoryScene tempScene = new StoryScene();
@@ -336,8 +336,8 @@ public class Parser
                 // required.
                 tempChapter.state = tempState;
 
-                tempChapter.linkgp = chapter.Element("linkgp").Attribute("url").Value.ToString();
-                tempChapter.linkios = chapter.Element("linkios").Attribute("url").Value.ToString();
+                tempChapter.linkgp = chapter.Element("linkgp").Attribute("url").Value;
+                tempChapter.linkios = chapter.Element("linkios").Attribute("url").Value;
             }
 
             // Add Chapter
@@ -397,7 +397,7 @@ public class Parser
         foreach (XElement storyItem in storyItems)
         {
             // Get Type
-            string strType = storyItem.Attribute("type").Value.ToString();
+            string strType = storyItem.Attribute("type").Value;
             GlobalEnum.StoryItemType type = 
                 (GlobalEnum.StoryItemType)GlobalEnum.GetEnumType(strType, typeof(GlobalEnum.StoryItemType));
 

@@ -71,7 +71,7 @@ public class ScrolItemChapter : ScrollItem<StoryChapter>
 		}
 		transform.FindChild("Chapter_Img").GetComponent<Image>().sprite = ScrollManager.dicSpriteChapterThumb["chapter_" + data.name];
 		if (data.state != GlobalEnum.ChapterStatus.Promotion) {
-			transform.FindChild ("Chapter/Text").GetComponent<Text> ().text = LanguageManager.chapter + " " + data.name.ToString ();
+			transform.FindChild ("Chapter/Text").GetComponent<Text> ().text = LanguageManager.chapter + " " + data.name;
 		} else {
 			transform.FindChild ("Chapter/Text").GetComponent<Text> ().text = LanguageManager.teenStory;
 		}

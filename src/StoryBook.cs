@@ -163,7 +163,7 @@ public class StoryBook {
 		Debug.Log("currentStoryItem: "+currentStoryItem);
 		Debug.Log("currentLine: "+currentLine);
 		
-		StoryItem tempStoryItem = (StoryItem)GetCurrentStoryItem();
+		StoryItem tempStoryItem = GetCurrentStoryItem();
 		if(tempStoryItem != null)
 		{		
 			// Every type other than Choices and ChoicesHairClothes is cast to StoryLine here.
@@ -174,7 +174,7 @@ public class StoryBook {
 				
 				if(currentLine < ((StoryLine)tempStoryItem).listLines.Count)
 				{
-					return (Line)((StoryLine)tempStoryItem).listLines[currentLine];
+					return ((StoryLine)tempStoryItem).listLines[currentLine];
 				}			
 			}
         	else
