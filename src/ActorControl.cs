@@ -211,8 +211,7 @@ public class ActorControl : MonoBehaviour {
 	/// Each clothing mesh is loaded from part + name, for example JacketBack followed by the
 	/// clothes name.
 	/// </summary>
-	public void SetClothes (string clothesNames){
-		string clothes = clothesNames;
+	public void SetClothes (string clothes){
 		SetClothesPart ("JacketBack", clothes);
 		SetClothesPart ("Jacket", clothes);
 		SetClothesPart ("Body", clothes);

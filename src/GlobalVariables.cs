@@ -86,17 +86,10 @@ public static class GlobalVariables
 			{
 				storyBook.SetCurrentChapter(PlayerPrefs.GetInt("currentChapter"));		
 			}
-			int temp = PlayerPrefs.GetInt("currentScene");
-			storyBook.SetCurrentScene(temp);
-			
-			temp = PlayerPrefs.GetInt("currentStoryItem");
-			storyBook.SetCurrentStoryItem(temp);
-			
-			temp = PlayerPrefs.GetInt("currentAnswer");
-			storyBook.SetCurrentAnswerIndex(temp);
-			
-			temp = PlayerPrefs.GetInt("currentLine");
-			storyBook.SetCurrentLine(temp);
+			storyBook.SetCurrentScene(PlayerPrefs.GetInt("currentScene"));
+			storyBook.SetCurrentStoryItem(PlayerPrefs.GetInt("currentStoryItem"));
+			storyBook.SetCurrentAnswerIndex(PlayerPrefs.GetInt("currentAnswer"));
+			storyBook.SetCurrentLine(PlayerPrefs.GetInt("currentLine"));
 		}
 		else
 		{
@@ -404,8 +397,7 @@ public static class GlobalVariables
     public static Texture2D GetTexture2D(string texName)
     {
         // Loads from "Textures/", while the sprite methods use "Texture/".
-        Texture2D texTemp = (Texture2D)Resources.Load("Textures/" + texName);
-        return texTemp;
+        return (Texture2D)Resources.Load("Textures/" + texName);
     }
 	
 }

@@ -44,8 +44,7 @@ public class NativeManager : MonoBehaviour {
 
         // Looked up by path in Awake, so the canvas must contain MainMenu/NativeAdsHolder or this
         // throws.
-        Transform temp = GameObject.Find("Canvas").transform.FindChild("MainMenu").FindChild("NativeAdsHolder");
-        mainMenuHolder = temp;
+        mainMenuHolder = GameObject.Find("Canvas").transform.FindChild("MainMenu").FindChild("NativeAdsHolder");
     }
 
 	// Use this for initialization

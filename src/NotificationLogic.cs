@@ -77,7 +77,6 @@ public class NotificationLogic : MonoBehaviour {
             dicNotifikacijeID.Add("chapter3", 1112333);
             dicNotifikacijeID.Add("chapter4", 1112334);
             dicNotifikacijeID.Add("chapter5", 1112335);
-            // Unknown keys reuse chapter4's id.
             dicNotifikacijeID.Add("chapter6", 1112336);
         }
 
@@ -86,6 +85,7 @@ public class NotificationLogic : MonoBehaviour {
             return dicNotifikacijeID[text];
         }
 
+        // Unknown keys reuse chapter4's id.
         return 1112334;
     }
 
@@ -152,8 +152,7 @@ public class NotificationLogic : MonoBehaviour {
         {
             string tempTime = PlayerPrefs.GetString(timeName);
             // Saved and read in the invariant culture, so a change of the device's culture keeps it.
-            System.DateTime tempDateTime = System.DateTime.Parse(tempTime, System.Globalization.CultureInfo.InvariantCulture);
-            return (tempDateTime);
+            return System.DateTime.Parse(tempTime, System.Globalization.CultureInfo.InvariantCulture);
         }
         else
         {

@@ -87,8 +87,7 @@ public class Parser
         temp2 = temp2.Replace(" Michael", string.Empty);
 
         // Splitting an empty string still gives one element, so an empty line counts as one word.
-        string[] tempTemp2 = temp2.Split(' ');
-        test_sceneNumWord += tempTemp2.Length;
+        test_sceneNumWord += temp2.Split(' ').Length;
 
         return temp;
     }

@@ -153,8 +153,7 @@ public class Scroll : MonoBehaviour
 		if (!int.TryParse (tempNameScrollTo, out scrollToIndex)) scrollToIndex = -1;
 		if (scrollToIndex > -1) {
 			float spacing = GetComponent<HorizontalLayoutGroup> ().spacing;
-			float offsset = GetComponent<HorizontalLayoutGroup> ().padding.left;
-			float sumX = offsset;
+			float sumX = GetComponent<HorizontalLayoutGroup> ().padding.left;
 			// Adds up the widths of the entries before the target, plus spacing, as a negative
 			// offset; other children such as ads count only when they have a width.
 			foreach (Transform item in  transform) {

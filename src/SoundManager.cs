@@ -140,11 +140,11 @@ public class SoundManager : MonoBehaviour {
         // The scene-music cases swap the clip on the Canvas AudioSource and start it again. They
         // need a Canvas with an AudioSource in the current scene, and the clip path is relative to
         // a Resources folder.
-        AudioClip clip = (AudioClip)Resources.Load("Audio/UcionicaTisina"); GameObject.Find("Canvas").GetComponent<AudioSource>().clip = clip; PlayOnObject(GameObject.Find("Canvas")); break;
+        GameObject.Find("Canvas").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Audio/UcionicaTisina"); PlayOnObject(GameObject.Find("Canvas")); break;
     case "PartyMusic":
-        AudioClip clip2 = (AudioClip)Resources.Load("Audio/ZurkaMusic"); GameObject.Find("Canvas").GetComponent<AudioSource>().clip = clip2; PlayOnObject(GameObject.Find("Canvas")); break;
+        GameObject.Find("Canvas").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Audio/ZurkaMusic"); PlayOnObject(GameObject.Find("Canvas")); break;
     case "SkolskoDvoriste":
-        AudioClip clip3 = (AudioClip)Resources.Load("Audio/Skolsko dvoriste"); GameObject.Find("Canvas").GetComponent<AudioSource>().clip = clip3; PlayOnObject(GameObject.Find("Canvas")); break;
+        GameObject.Find("Canvas").GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("Audio/Skolsko dvoriste"); PlayOnObject(GameObject.Find("Canvas")); break;
     default: Debug.LogError("Ne postoji akcija za SoundAction_" + sound); break;
     }
   }
