@@ -104,7 +104,7 @@ public class ActorManager : MonoBehaviour
                 bool isAnimaNew = _menuManager.PlayOpenSingleAnimaton(dicActors[actorName].GetComponent<Animator>());
                 
                 // When the open call returns false, the text box is set to full scale right away.
-                // Otherwise Test stops its animator 0.05 s later.
+                // Otherwise StopTextBoxAnimation stops its animator 0.05 s later.
                 if (!isAnimaNew)
                 {
                     Debug.Log("!!!!!!!!!! _storyManager._textBox.AnimScaleFinish()");
@@ -113,7 +113,7 @@ public class ActorManager : MonoBehaviour
                 }
                 else
                 {
-                    StartCoroutine("Test");
+                    StartCoroutine("StopTextBoxAnimation");
                 }
 
             }
@@ -126,7 +126,7 @@ public class ActorManager : MonoBehaviour
         currentActor = name;
     }
 
-    IEnumerator Test()
+    IEnumerator StopTextBoxAnimation()
     {
         yield return new WaitForSeconds(0.05f);
         _menuManager.PlayStopSingleAnimaton(_storyManager._textBox.GetComponent<Animator>());

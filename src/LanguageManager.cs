@@ -21,7 +21,7 @@ public class LanguageManager : MonoBehaviour {
     /// Checked only after badLanguages fails, so a suffix in both lists gets the fallback font
     /// rather than the Korean one.
     /// </summary>
-    public static string badLanguages2 = "_ko";
+    public static string koreanLanguages = "_ko";
 
     public static string soundOn = "Sound ON";
 	public static string soundOff = "Sound OFF";
@@ -212,7 +212,7 @@ public class LanguageManager : MonoBehaviour {
         {
             resFont = fallBackFont;
         }
-        else if(badLanguages2.Contains(chosenLanguage))
+        else if(koreanLanguages.Contains(chosenLanguage))
         {
             resFont = koreanFont;
         }
@@ -224,34 +224,34 @@ public class LanguageManager : MonoBehaviour {
 
 static class Extensions
 {
-    public static Animator Animator(this GameObject getAnimaatora)
+    public static Animator Animator(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<Animator>();
+        return gameObject.GetComponent<Animator>();
     }
 
-    public static TextMesh TextMesh(this GameObject getAnimaatora)
+    public static TextMesh TextMesh(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<TextMesh>();
+        return gameObject.GetComponent<TextMesh>();
     }
 
-    public static SpriteRenderer SpriteRenderer(this GameObject getAnimaatora)
+    public static SpriteRenderer SpriteRenderer(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<SpriteRenderer>();
+        return gameObject.GetComponent<SpriteRenderer>();
     }
 
-    public static Animator Animator(this Transform getAnimaatora)
+    public static Animator Animator(this Transform transform)
     {
-        return getAnimaatora.GetComponent<Animator>();
+        return transform.GetComponent<Animator>();
     }
     
-    public static TextMesh TextMesh(this Transform getAnimaatora)
+    public static TextMesh TextMesh(this Transform transform)
     {
-        return getAnimaatora.GetComponent<TextMesh>();
+        return transform.GetComponent<TextMesh>();
     }
     
-    public static SpriteRenderer SpriteRenderer(this Transform getAnimaatora)
+    public static SpriteRenderer SpriteRenderer(this Transform transform)
     {
-        return getAnimaatora.GetComponent<SpriteRenderer>();
+        return transform.GetComponent<SpriteRenderer>();
     }
 }
 

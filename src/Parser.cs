@@ -223,9 +223,9 @@ public class Parser
         temp.question = GetLine(xmlQuestion);
         
         // Add Analytic for Question
-        ActionStory tempAction1 = new ActionStory();
-        tempAction1.SetAction("AnalitcStoryItem_" + sceneName + "_" + storyItemNum.ToString());
-        temp.question.actions.Add(tempAction1);
+        ActionStory tempAction = new ActionStory();
+        tempAction.SetAction("AnalitcStoryItem_" + sceneName + "_" + storyItemNum.ToString());
+        temp.question.actions.Add(tempAction);
         
         // Get Responses
         IEnumerable<XElement> tempResponses = xmlChoices.Elements("storyItem");
